@@ -69,7 +69,7 @@ namespace DataBaseDLL
 
 
         //关闭数据库连接
-        private void CloseConn()
+        public void CloseConn()
         {
             conn.Close();
             conn.Dispose();
