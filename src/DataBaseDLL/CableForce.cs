@@ -70,6 +70,7 @@ namespace DataBaseDLL
             catch (Exception ex)
             {
                 trans.Rollback();
+                throw;
             }
         }
 
@@ -98,7 +99,7 @@ namespace DataBaseDLL
                 {
                     // The format uses the current culture, so the decimal separator depends on the
                     // machine's locale settings.
-                    parameter2.Value = Convert.ToDouble(cableData.ToString("#.###"));
+                    parameter2.Value = Convert.ToDouble(cableData.ToString("0.###"));
                 }
                 else
                 {
@@ -114,7 +115,7 @@ namespace DataBaseDLL
                 parameter4.Direction = ParameterDirection.Input;
                 if (assessMark != 0)
                 {
-                    parameter4.Value = Convert.ToDouble(assessMark.ToString("#.###"));
+                    parameter4.Value = Convert.ToDouble(assessMark.ToString("0.###"));
                 }
                 else
                 {

@@ -78,9 +78,7 @@ namespace DataBaseDLL
         /// <param name="tran"></param>
         public static void PrepareCommand(string commandText, CommandType commandType, OracleCommand comm, OracleParameter[] param, OracleConnection conn, OracleTransaction tran)
         {
-            // Tries to open a closed connection. If that fails, the local conn is set to null and
-            // the command is left unprepared, so the later ExecuteNonQuery fails for lack of a
-            // connection.
+            // Tries to open a closed connection. If that fails, the error of the open is rethrown.
             if (conn.State != ConnectionState.Open)
             {
                 try
@@ -89,7 +87,7 @@ namespace DataBaseDLL
                 }
                 catch
                 {
-                    conn = null;
+                    throw;
                 }
 
             }

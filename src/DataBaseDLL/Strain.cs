@@ -64,6 +64,7 @@ namespace DataBaseDLL
             catch
             {
                 trans.Rollback();
+                throw;
             }
         }
 

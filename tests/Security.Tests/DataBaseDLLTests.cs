@@ -51,6 +51,20 @@ namespace Security.Tests
             return printed.ToString();
         }
 
+        // Runs the action while the table refuses the readings of sensor -1, as a constraint of the database would.
+        private static void WhileSensorRefused(string table, Action action)
+        {
+            Scalar(OracleHelp.connectionStr, "ALTER TABLE " + table + " DROP CONSTRAINT IF EXISTS refuse_sensor, ADD CONSTRAINT refuse_sensor CHECK (SENSOR_ID <> -1) NOT VALID");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Scalar(OracleHelp.connectionStr, "ALTER TABLE " + table + " DROP CONSTRAINT refuse_sensor");
+            }
+        }
+
         [Fact]
         public void InsertCableForceStoresEachReading()
         {
@@ -60,6 +74,8 @@ namespace Security.Tests
             // The second call takes its parameters from the cache that the first call filled.
             cableForce.InsertCableForce(sensor, 21, 123.45);
             cableForce.InsertCableForce(sensor, 21, 124.5);
+            // A reading that the database refuses is rolled back and its error reaches the caller.
+            WhileSensorRefused("DATA_CABLE_FORCE", () => Assert.Throws<PostgresException>(() => cableForce.InsertCableForce(-1, 21, 1)));
             cableForce.CloseConn();
 
             Assert.Equal(247.95, (double)Scalar(OracleHelp.connectionStr, "SELECT sum(DATA) FROM DATA_CABLE_FORCE WHERE SENSOR_ID = $1 AND COMPONENT_ID = 21", sensor), 6);
@@ -86,6 +102,7 @@ namespace Security.Tests
             Strain strain = new Strain();
             strain.CreatConn();
             strain.InsertStrainData(sensor, 23, 0.00042);
+            WhileSensorRefused("DATA_STRAIN", () => Assert.Throws<PostgresException>(() => strain.InsertStrainData(-1, 23, 1)));
             strain.CloseConn();
 
             Assert.Equal(0.00042, Scalar(OracleHelp.connectionStr, "SELECT DATA FROM DATA_STRAIN WHERE SENSOR_ID = $1 AND COMPONENT_ID = 23", sensor));
@@ -199,7 +216,7 @@ namespace Security.Tests
         {
             OracleConnection conn = new OracleConnection("Host=localhost;Port=1;Username=security;Password=security");
 
-            Assert.Throws<InvalidOperationException>(() => OracleHelp.ExecuteNonQuery("SELECT 1", CommandType.Text, null, conn));
+            Assert.Throws<NpgsqlException>(() => OracleHelp.ExecuteNonQuery("SELECT 1", CommandType.Text, null, conn));
         }
     }
 }
