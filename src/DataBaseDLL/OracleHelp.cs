@@ -78,18 +78,10 @@ namespace DataBaseDLL
         /// <param name="tran"></param>
         public static void PrepareCommand(string commandText, CommandType commandType, OracleCommand comm, OracleParameter[] param, OracleConnection conn, OracleTransaction tran)
         {
-            // Tries to open a closed connection. If that fails, the error of the open is rethrown.
+            // Opens a closed connection. If that fails, the error of the open reaches the caller.
             if (conn.State != ConnectionState.Open)
             {
-                try
-                {
-                    conn.Open();
-                }
-                catch
-                {
-                    throw;
-                }
-
+                conn.Open();
             }
 
             if (conn != null)
