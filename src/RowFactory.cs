@@ -15,18 +15,16 @@ namespace Tuples
 		public List<__ne8c9079cc73d3d86dad1b2d2> BuildRows()
 		{
 			List<__ne8c9079cc73d3d86dad1b2d2> list = new List<__ne8c9079cc73d3d86dad1b2d2>();
-			List<__ne8c9079cc73d3d86dad1b2d2> list2 = list;
 			// Each entry pairs a numeric key with display text from StringTable; keys 0 and 1 must
 			// stay distinct.
 			__ne8c9079cc73d3d86dad1b2d2 obj = new __ne8c9079cc73d3d86dad1b2d2();
 			obj.__nabfbd10daf8965c8860b3582(0);
 			obj.__nabfbd10daf8965c8860b3582(StringTable.GetString54());
-			list2.Add(obj);
-			List<__ne8c9079cc73d3d86dad1b2d2> list3 = list;
+			list.Add(obj);
 			__ne8c9079cc73d3d86dad1b2d2 obj2 = new __ne8c9079cc73d3d86dad1b2d2();
 			obj2.__nabfbd10daf8965c8860b3582(1);
 			obj2.__nabfbd10daf8965c8860b3582(StringTable.GetString55());
-			list3.Add(obj2);
+			list.Add(obj2);
 			return list;
 		}
 	}
