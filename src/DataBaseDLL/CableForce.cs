@@ -63,11 +63,10 @@ namespace DataBaseDLL
             OracleTransaction trans = conn.BeginTransaction(IsolationLevel.ReadCommitted);
             try
             {
-                OracleCommand command = new OracleCommand();
-                int int_AffectLines = OracleHelp.ExecuteNonQuery(INSERT_CABLE_FORCE_DATA, CommandType.StoredProcedure, paras, trans);
+                OracleHelp.ExecuteNonQuery(INSERT_CABLE_FORCE_DATA, CommandType.StoredProcedure, paras, trans);
                 trans.Commit();
             }
-            catch (Exception ex)
+            catch
             {
                 trans.Rollback();
                 throw;

@@ -55,10 +55,8 @@ namespace DataBaseDLL
             OracleTransaction trans = conn.BeginTransaction(IsolationLevel.ReadCommitted);
             try
             {
-                OracleCommand command = new OracleCommand();
-                // The command is built inside the helper, which binds it to trans.Connection. The
-                // command created on the line above is never used.
-                int int_AffectLines = OracleHelp.ExecuteNonQuery(INSERT_STRAIN_DATA, CommandType.StoredProcedure, paras, trans);
+                // The command is built inside the helper, which binds it to trans.Connection.
+                OracleHelp.ExecuteNonQuery(INSERT_STRAIN_DATA, CommandType.StoredProcedure, paras, trans);
                 trans.Commit();
             }
             catch
