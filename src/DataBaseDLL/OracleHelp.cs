@@ -84,24 +84,21 @@ namespace DataBaseDLL
                 conn.Open();
             }
 
-            if (conn != null)
+            comm.Connection = conn;
+            comm.CommandText = commandText;
+            comm.CommandType = commandType;
+            // With a null tran, the command runs without an explicit transaction.
+            if (tran != null)
             {
-                comm.Connection = conn;
-                comm.CommandText = commandText;
-                comm.CommandType = commandType;
-                // With a null tran, the command runs without an explicit transaction.
-                if (tran != null)
+                comm.Transaction = tran;
+            }
+            if (param != null)
+            {
+                // A parameter can be added to only one command, so callers must pass fresh or
+                // cloned arrays.
+                for (int i = 0; i < param.Length; i++)
                 {
-                    comm.Transaction = tran;
-                }
-                if (param != null)
-                {
-                    // A parameter can be added to only one command, so callers must pass fresh or
-                    // cloned arrays.
-                    for (int i = 0; i < param.Length; i++)
-                    {
-                        comm.Parameters.Add(param[i]);
-                    }
+                    comm.Parameters.Add(param[i]);
                 }
             }
         }
